@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Maps screen pixels to world coordinates for the main camera's orthographic view.
+/// </summary>
+public class CoordsTransformator
+{
+    private Camera camera;
+    public CoordsTransformator()
+    {
+        GameObject cam = GameObject.Find("Main Camera");
+        camera = cam.GetComponent<Camera>();
+    }
+    public Vector3 Transform(Vector3 MouseCoords)
+    {
+        Vector3 CameraCenter = camera.transform.position;
+        double Radius = (double)camera.orthographicSize;
+        double w = Screen.width;
+        double h = Screen.height;
+        double diagonal = (double)Radius * 2;
+        // Visible world width from the height and the screen aspect ratio.
+        double widht = w * diagonal / h;
+        float MouseX = (float)(MouseCoords.x / w * widht);
+        float MouseY = (float)(MouseCoords.y / h * diagonal);
+        Vector3 delta = new Vector3(MouseX, MouseY, 0);
+        Vector3 difference = new Vector3((float)widht / 2, (float)diagonal / 2, CameraCenter.z);
+        Vector3 realCoords = CameraCenter + delta - difference;
+        // Clamps y to at least 0.01 so a picked point always lies strictly inside the upper
+        // half-plane.
+        realCoords = new Vector3(realCoords.x, Mathf.Max(realCoords.y, (float)0.01), 0);
+        return realCoords;
+    }
+}
