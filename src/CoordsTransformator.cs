@@ -14,10 +14,10 @@ public class CoordsTransformator
     public Vector3 Transform(Vector3 MouseCoords)
     {
         Vector3 CameraCenter = camera.transform.position;
-        double Radius = (double)camera.orthographicSize;
+        double Radius = camera.orthographicSize;
         double w = Screen.width;
         double h = Screen.height;
-        double diagonal = (double)Radius * 2;
+        double diagonal = Radius * 2;
         // Visible world width from the height and the screen aspect ratio.
         double widht = w * diagonal / h;
         float MouseX = (float)(MouseCoords.x / w * widht);
@@ -27,7 +27,7 @@ public class CoordsTransformator
         Vector3 realCoords = CameraCenter + delta - difference;
         // Clamps y to at least 0.01 so a picked point always lies strictly inside the upper
         // half-plane.
-        realCoords = new Vector3(realCoords.x, Mathf.Max(realCoords.y, (float)0.01), 0);
+        realCoords = new Vector3(realCoords.x, Mathf.Max(realCoords.y, 0.01f), 0);
         return realCoords;
     }
 }

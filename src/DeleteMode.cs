@@ -11,10 +11,9 @@ public class DeleteMode : BaseMode
     {
         if (Input.GetMouseButton(0))
         {
-            bool a;
             // Destroys every object under the cursor of any type, on each frame the button is
             // held.
-            foreach (GameObject go in objectsGetter.getAll(Input.mousePosition, GetObjectType.any, out a))
+            foreach (GameObject go in objectsGetter.getAll(Input.mousePosition, GetObjectType.any, out _))
             {
                 UnityEngine.Object.Destroy(go);
             }

@@ -5,7 +5,7 @@ using UnityEngine;
 public class CircleFrom3PointsMode : DrawMode
 {
     public CircleFrom3PointsMode() : base(new GetObjectType[] { GetObjectType.point, GetObjectType.point, GetObjectType.point }, GetObjectType.circle, false) { }
-    public override void draw(ref EvklidFunctions.Vector[][] parameters, LineRenderer lineRenderer, GameObject gameObject, GetObjectType[] types, ref object[] other)
+    public override void draw(ref Vector[][] parameters, LineRenderer lineRenderer, GameObject gameObject, GetObjectType[] types, ref object[] other)
     {
         Vector a = parameters[0][0];
         Vector b = parameters[1][0];
@@ -37,10 +37,10 @@ public class CircleFrom3PointsMode : DrawMode
         Array.Resize(ref parameters[3], 1);
     }
 
-    protected override Vector[] getStandardPoints(ref EvklidFunctions.Vector[][] parameters, GetObjectType[] types)
+    protected override Vector[] getStandardPoints(ref Vector[][] parameters, GetObjectType[] types)
     {
         // Centre first, then a point on the circle, the same layout as StandardCircleMode.
-        return new EvklidFunctions.Vector[] { parameters[3][0], parameters[0][0] };
+        return new Vector[] { parameters[3][0], parameters[0][0] };
     }
 }
 
@@ -53,9 +53,9 @@ class StandardArcMode : DrawMode
         drawerLobachevskiy.DrawArc(parameters[0][0], parameters[1][0], parameters[2][0], lineRenderer);
     }
 
-    protected override Vector[] getStandardPoints(ref EvklidFunctions.Vector[][] parameters, GetObjectType[] types)
+    protected override Vector[] getStandardPoints(ref Vector[][] parameters, GetObjectType[] types)
     {
-        return new EvklidFunctions.Vector[] { parameters[0][0], parameters[1][0], parameters[2][0] };
+        return new Vector[] { parameters[0][0], parameters[1][0], parameters[2][0] };
     }
 }
 
@@ -67,8 +67,8 @@ public class StandardCircleMode : DrawMode
         drawerLobachevskiy.DrawCircle(parameters[0][0], parameters[1][0], lineRenderer);
     }
 
-    protected override Vector[] getStandardPoints(ref EvklidFunctions.Vector[][] parameters, GetObjectType[] types)
+    protected override Vector[] getStandardPoints(ref Vector[][] parameters, GetObjectType[] types)
     {
-        return new EvklidFunctions.Vector[] { parameters[0][0], parameters[1][0] };
+        return new Vector[] { parameters[0][0], parameters[1][0] };
     }
 }

@@ -67,7 +67,7 @@ public class DrawMode : BaseMode
         gameObjects[now] = go;
 
         WhatIsThat whatIsThat = go.GetComponent<WhatIsThat>();
-        EvklidFunctions.Vector[] tempParameters = whatIsThat.standardPoints;
+        Vector[] tempParameters = whatIsThat.standardPoints;
         types[now] = whatIsThat.what;
         if (types[now] == GetObjectType.point)
         {
@@ -121,11 +121,11 @@ public class DrawMode : BaseMode
         {
             // Point-valued results get a fixed helper point below the visible area; other results
             // get a fresh line renderer.
-            obj = new UpdateScriptSupport(pointGetter.create(new Vector3(0f, -100f, 0f), CanMove.not), new DrawFuncDelegat(draw), types, new GetStandardPointsDelegat(getStandardPoints), name, gameObjects, new InitFuncDelegat(init));
+            obj = new UpdateScriptSupport(pointGetter.create(new Vector3(0f, -100f, 0f), CanMove.not), draw, types, getStandardPoints, name, gameObjects, init);
         }
         else
         {
-            obj = new UpdateScriptSupport(getNewLineRenderer(), new DrawFuncDelegat(draw), types, new GetStandardPointsDelegat(getStandardPoints), name, gameObjects, new InitFuncDelegat(init));
+            obj = new UpdateScriptSupport(getNewLineRenderer(), draw, types, getStandardPoints, name, gameObjects, init);
         }
         script.Add(obj);
     }
@@ -137,7 +137,7 @@ public class DrawMode : BaseMode
             // Only filled slots have an object to deselect.
             if (parameters[i] != null)
             {
-                SelectPoint sp = gameObjects[i].gameObject.GetComponent<SelectPoint>();
+                SelectPoint sp = gameObjects[i].GetComponent<SelectPoint>();
                 if (sp != null)
                 {
                     sp.DeSelect();
@@ -154,16 +154,16 @@ public class DrawMode : BaseMode
         return UnityEngine.Object.Instantiate(lineRendererOriginal, new UnityEngine.Vector3(0f, 0f, 0f), new UnityEngine.Quaternion().normalized, lineRendererContainerTransform);
     }
 
-    public virtual void draw(ref EvklidFunctions.Vector[][] parameters, LineRenderer lineRenderer, GameObject gameObject, GetObjectType[] types, ref object[] other)
+    public virtual void draw(ref Vector[][] parameters, LineRenderer lineRenderer, GameObject gameObject, GetObjectType[] types, ref object[] other)
     {
         Debug.LogError("Draw method must be overrided!");
     }
 
-    public virtual void init(ref EvklidFunctions.Vector[][] parameters, LineRenderer lineRenderer,GameObject gameObject, GetObjectType[] types, ref object[] other, GameObject[] gameObjects)
+    public virtual void init(ref Vector[][] parameters, LineRenderer lineRenderer,GameObject gameObject, GetObjectType[] types, ref object[] other, GameObject[] gameObjects)
     {
     }
 
-    protected virtual Vector[] getStandardPoints(ref EvklidFunctions.Vector[][] parameters, GetObjectType[] types)
+    protected virtual Vector[] getStandardPoints(ref Vector[][] parameters, GetObjectType[] types)
     {
         Debug.LogError("GetStandardPoints method must be overrided!");
         return null;
@@ -176,7 +176,7 @@ public class DrawMode : BaseMode
         this.canTwice = canTwice;
         GetObjectTypes = getObjectTypes;
         now = 0;
-        parameters = new EvklidFunctions.Vector[n][];
+        parameters = new Vector[n][];
         for (int i = 0; i < n; i++)
         {
             parameters[i] = null;
@@ -186,7 +186,7 @@ public class DrawMode : BaseMode
         lineRendererOriginal = GameObject.Find("Objects/LineRenderer");
         drawerEvklid = new DrawerEvklid();
         drawerLobachevskiy = new DrawerLobachevskiy();
-        script = GameObject.Find("MyUpdater").GetComponent(typeof(UpdateScript)) as UpdateScript;
+        script = GameObject.Find("MyUpdater").GetComponent<UpdateScript>();
         types = new GetObjectType[n];
         gameObjects = new GameObject[n];
     }

@@ -11,7 +11,7 @@ public class DrawerEvklid
     private CameraMover cameraMover;
     public DrawerEvklid()
     {
-        cameraMover = (Camera.main as Camera).GetComponent<CameraMover>();
+        cameraMover = Camera.main.GetComponent<CameraMover>();
     }
     public bool IsSmall(double x)
     {
@@ -55,8 +55,8 @@ public class DrawerEvklid
     public void DrawLine(Vector point1, Vector point2, LineRenderer lineRenderer)
     {
         lineRenderer.positionCount = 2;
-        Vector cameraPosition1 = new Vector(cameraMover.getDeltaVector() + (Camera.main as Camera).transform.position);
-        Vector cameraPosition2 = new Vector(-cameraMover.getDeltaVector() + (Camera.main as Camera).transform.position);
+        Vector cameraPosition1 = new Vector(cameraMover.getDeltaVector() + Camera.main.transform.position);
+        Vector cameraPosition2 = new Vector(-cameraMover.getDeltaVector() + Camera.main.transform.position);
         double a, b, c, small;
         a = point1.y - point2.y;
         b = point1.x - point2.x;
@@ -120,7 +120,7 @@ public class DrawerEvklid
     public void DrawRay(Vector point1, Vector point2, LineRenderer lineRenderer)
     {
         lineRenderer.positionCount = 2;
-        Vector cameraPosition1 = new Vector((Camera.main as Camera).transform.position);
+        Vector cameraPosition1 = new Vector(Camera.main.transform.position);
         double a, b, c, small;
         a = point1.y - point2.y;
         b = point1.x - point2.x;
@@ -186,7 +186,7 @@ public class DrawerLobachevskiy
         return false;
     }
 
-    public bool IsSmall(EvklidFunctions.Vector a)
+    public bool IsSmall(Vector a)
     {
         return IsSmall(Math.Sqrt(a.x * a.x + a.y * a.y));
     }

@@ -49,8 +49,7 @@ public class IntersectMode : DrawMode
         Array.Resize(ref parameters, 3);
         Array.Resize(ref parameters[2], 1);
 
-        UpdateScriptSupport s = new UpdateScriptSupport(pointGetter.create(new Vector3(0f, -100f, 0f), CanMove.not), drawOtherPoint, types, getStandardPoints, GetObjectType.point, gameObjects, initOtherPoint);
-        script.Add(s);
+        script.Add(new UpdateScriptSupport(pointGetter.create(new Vector3(0f, -100f, 0f), CanMove.not), drawOtherPoint, types, getStandardPoints, GetObjectType.point, gameObjects, initOtherPoint));
     }
 
     private void initOtherPoint(ref Vector[][] parameters, LineRenderer lineRenderer, GameObject gameObject, GetObjectType[] types, ref object[] other, GameObject[] gameObjects)
