@@ -151,7 +151,7 @@ public class DrawMode : BaseMode
 
     protected GameObject getNewLineRenderer()
     {
-        return UnityEngine.Object.Instantiate(lineRendererOriginal, new UnityEngine.Vector3(0f, 0f, 0f), new UnityEngine.Quaternion().normalized, lineRendererContainerTransform);
+        return UnityEngine.Object.Instantiate(lineRendererOriginal, Vector3.zero, Quaternion.identity, lineRendererContainerTransform);
     }
 
     public virtual void draw(ref Vector[][] parameters, LineRenderer lineRenderer, GameObject gameObject, GetObjectType[] types, ref object[] other)

@@ -16,6 +16,11 @@ namespace UnityEngine
             this.z = z;
         }
 
+        public static Vector3 zero
+        {
+            get { return new Vector3(0f, 0f, 0f); }
+        }
+
         public static Vector3 up
         {
             get { return new Vector3(0f, 1f, 0f); }
@@ -57,9 +62,9 @@ namespace UnityEngine
     /// </summary>
     public struct Quaternion
     {
-        public Quaternion normalized
+        public static Quaternion identity
         {
-            get { return this; }
+            get { return new Quaternion(); }
         }
     }
 
