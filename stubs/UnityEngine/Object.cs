@@ -111,11 +111,6 @@ namespace UnityEngine
 
         public Transform transform { get; }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         internal override bool IsAlive()
         {
             return !destroyed && ((object)transform.parent == null || transform.parent.gameObject.IsAlive());
