@@ -57,22 +57,22 @@ public class DrawerEvklid
         lineRenderer.positionCount = 2;
         Vector cameraPosition1 = new Vector(cameraMover.getDeltaVector() + Camera.main.transform.position);
         Vector cameraPosition2 = new Vector(-cameraMover.getDeltaVector() + Camera.main.transform.position);
-        double a, b, c, small;
-        a = point1.y - point2.y;
-        b = point1.x - point2.x;
+        double dy, dx, slope, intercept;
+        dy = point1.y - point2.y;
+        dx = point1.x - point2.x;
         // Vertical line: drawn across the full view height at point1.x.
-        if (IsSmall(b))
+        if (IsSmall(dx))
         {
             lineRenderer.SetPosition(0, new Vector(point1.x, cameraPosition1.y).ToVector3());
             lineRenderer.SetPosition(1, new Vector(point2.x, cameraPosition2.y).ToVector3());
             return;
         }
-        c = a / b;
-        small = point1.y - c * point1.x;
+        slope = dy / dx;
+        intercept = point1.y - slope * point1.x;
 
         // Otherwise y = c*x + small is evaluated at the left and right view edges.
-        lineRenderer.SetPosition(0, new Vector(cameraPosition1.x, cameraPosition1.x * c + small).ToVector3());
-        lineRenderer.SetPosition(1, new Vector(cameraPosition2.x, cameraPosition2.x * c + small).ToVector3());
+        lineRenderer.SetPosition(0, new Vector(cameraPosition1.x, cameraPosition1.x * slope + intercept).ToVector3());
+        lineRenderer.SetPosition(1, new Vector(cameraPosition2.x, cameraPosition2.x * slope + intercept).ToVector3());
     }
 
     public double GetRadian(Vector center, Vector point)
@@ -103,27 +103,27 @@ public class DrawerEvklid
 
         // One vertex per 0.01 rad plus an exact end point, e.g. a half turn gives 314 steps and
         // 316 positions.
-        var q = (int)((rad2 - rad1) / 0.01f);
-        lineRenderer.positionCount = q + 2;
+        var steps = (int)((rad2 - rad1) / 0.01f);
+        lineRenderer.positionCount = steps + 2;
 
-        Vector stangle;
-        for (int i = 0; i <= q; i++)
+        Vector arcPoint;
+        for (int i = 0; i <= steps; i++)
         {
-            stangle = (new Vector(Math.Cos(rad1), Math.Sin(rad1)) * radius + center);
-            lineRenderer.SetPosition(i, stangle.ToVector3());
+            arcPoint = (new Vector(Math.Cos(rad1), Math.Sin(rad1)) * radius + center);
+            lineRenderer.SetPosition(i, arcPoint.ToVector3());
             rad1 += 0.01f;
         }
-        stangle = (new Vector(Math.Cos(rad2), Math.Sin(rad2)) * radius + center);
-        lineRenderer.SetPosition(q + 1, stangle.ToVector3());
+        arcPoint = (new Vector(Math.Cos(rad2), Math.Sin(rad2)) * radius + center);
+        lineRenderer.SetPosition(steps + 1, arcPoint.ToVector3());
     }
 
     public void DrawRay(Vector point1, Vector point2, LineRenderer lineRenderer)
     {
         lineRenderer.positionCount = 2;
         Vector cameraPosition1 = new Vector(Camera.main.transform.position);
-        double a, b, c, small;
-        a = point1.y - point2.y;
-        b = point1.x - point2.x;
+        double dy, dx, slope, intercept;
+        dy = point1.y - point2.y;
+        dx = point1.x - point2.x;
         lineRenderer.SetPosition(0, point1.ToVector3());
         // The ray runs towards the right view edge when point2 is to the right, otherwise towards
         // the left edge or vertically.
@@ -133,7 +133,7 @@ public class DrawerEvklid
         }
         else
         {
-            if (IsSmall(b))
+            if (IsSmall(dx))
             {
                 if (point1.y < point2.y)
                 {
@@ -149,9 +149,9 @@ public class DrawerEvklid
             }
             cameraPosition1 -= cameraMover.getDeltaVector();
         }
-        c = a / b;
-        small = point1.y - c * point1.x;
-        lineRenderer.SetPosition(1, new Vector(cameraPosition1.x, cameraPosition1.x * c + small).ToVector3());
+        slope = dy / dx;
+        intercept = point1.y - slope * point1.x;
+        lineRenderer.SetPosition(1, new Vector(cameraPosition1.x, cameraPosition1.x * slope + intercept).ToVector3());
     }
 
     public void DrawCircle(Vector center, Vector point, LineRenderer lineRenderer)
@@ -195,8 +195,8 @@ public class DrawerLobachevskiy
     {
         Vector center = GetLineCenter(point1, point2);
         point1 -= center;
-        var lineSize = Math.Sqrt(point1.x * point1.x + point1.y * point1.y);
-        return center - new Vector(lineSize, 0);
+        var radius = Math.Sqrt(point1.x * point1.x + point1.y * point1.y);
+        return center - new Vector(radius, 0);
     }
 
     public Vector GetNewPointOnLine(Vector point1, Vector point2)
@@ -206,19 +206,19 @@ public class DrawerLobachevskiy
             return (point1 + point2) / 2;
         }
         Vector center = GetLineCenter(point1, point2);
-        var radius = drawerEvklid.GetRadius(center, point1, false);
+        var radius2 = drawerEvklid.GetRadius(center, point1, false);
         var x = (point1.x + point2.x) / 2 - center.x;
         // Point on the geodesic at the mean x of the two points; vertical geodesics use the
         // Euclidean midpoint instead.
-        return new Vector(x + center.x, Math.Sqrt(radius - x * x));
+        return new Vector(x + center.x, Math.Sqrt(radius2 - x * x));
     }
 
     public Vector GetRightPointOfLine(Vector point1, Vector point2)
     {
         Vector center = GetLineCenter(point1, point2);
         point1 -= center;
-        var lineSize = Math.Sqrt(point1.x * point1.x + point1.y * point1.y);
-        return center + new Vector(lineSize, 0);
+        var radius = Math.Sqrt(point1.x * point1.x + point1.y * point1.y);
+        return center + new Vector(radius, 0);
     }
 
     public Vector GetEvklidCenterOfCircle(Vector center, Vector point)
@@ -353,16 +353,16 @@ public class DrawerLobachevskiy
         // When c maps to itself, a second point comes from the tangent at c meeting the x axis.
         if (drawerEvklid.IsSmall(sectionAns[0] - c))
         {
-            Vector top = new Vector();
+            Vector tangentFoot = new Vector();
             try
             {
-                top = Intersector.Intersect(circlea.GetTangentLines(sectionAns[0])[0], Line.Base)[0];
+                tangentFoot = Intersector.Intersect(circlea.GetTangentLines(sectionAns[0])[0], Line.Base)[0];
             }
             catch (Exception)
             {
                 throw new NotFiniteNumberException("Перпендикуляр как всегда ломается");
             }
-            Circle ans = new Circle(top, c);
+            Circle ans = new Circle(tangentFoot, c);
             Vector p2 = new Vector(ans.x, ans.r);
             // If the top of that circle coincides with c, another point on it is used.
             if (drawerEvklid.IsSmall(p2 - c))
