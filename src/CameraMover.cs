@@ -9,8 +9,8 @@ public class CameraMover : MonoBehaviour
     public Transform camTransform;
     Camera cameraobj;
     public int a = 10;
-    float alpha = 0.05f;
-    float zoomeps = 0.01f;
+    float panSpeed = 0.05f;
+    float zoomSpeed = 0.01f;
     const float eps = 0.00001f;
 
     private void Awake()
@@ -39,39 +39,39 @@ public class CameraMover : MonoBehaviour
     void LateUpdate()
     {
         // Pan step scales with zoom, so one frame moves 5% of the half-height at any zoom level.
-        float alphaadd = alpha * cameraobj.orthographicSize;
+        float panStep = panSpeed * cameraobj.orthographicSize;
 
         if (Input.GetKey(KeyCode.W)) { 
-            camTransform.position += (alphaadd) * Vector3.up;
+            camTransform.position += panStep * Vector3.up;
         }
         if (Input.GetKey(KeyCode.A))
         {
-            camTransform.position += (alphaadd) * Vector3.left;
+            camTransform.position += panStep * Vector3.left;
         }
         if (Input.GetKey(KeyCode.D))
         {
-            camTransform.position += (alphaadd) * Vector3.right;
+            camTransform.position += panStep * Vector3.right;
         }
         if (Input.GetKey(KeyCode.S))
         {
             // Moving down is clamped so the bottom edge never drops below y = eps.
-            camTransform.position = new Vector3(camTransform.position.x, Mathf.Max(camTransform.position.y - alphaadd, getDeltaVector().y + eps), camTransform.position.z);
+            camTransform.position = new Vector3(camTransform.position.x, Mathf.Max(camTransform.position.y - panStep, getDeltaVector().y + eps), camTransform.position.z);
         }
         if (Input.GetKey(KeyCode.UpArrow))
         {
             float prev = cameraobj.orthographicSize;
-            cameraobj.orthographicSize += zoomeps * cameraobj.orthographicSize;
+            cameraobj.orthographicSize += zoomSpeed * cameraobj.orthographicSize;
 
             // Zooming out grows the view around its centre; if that pushes the bottom edge under
             // eps, the step is undone using the size from before it.
             if ((camTransform.position - getDeltaVector()).y < eps)
             {
-                cameraobj.orthographicSize -= zoomeps * prev;
+                cameraobj.orthographicSize -= zoomSpeed * prev;
             }
         } 
         if (Input.GetKey(KeyCode.DownArrow))
         {
-            cameraobj.orthographicSize -= zoomeps * cameraobj.orthographicSize;
+            cameraobj.orthographicSize -= zoomSpeed * cameraobj.orthographicSize;
         }
     }
 }

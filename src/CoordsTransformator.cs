@@ -14,16 +14,16 @@ public class CoordsTransformator
     public Vector3 Transform(Vector3 MouseCoords)
     {
         Vector3 CameraCenter = camera.transform.position;
-        double Radius = camera.orthographicSize;
+        double halfHeight = camera.orthographicSize;
         double w = Screen.width;
         double h = Screen.height;
-        double diagonal = Radius * 2;
+        double viewHeight = halfHeight * 2;
         // Visible world width from the height and the screen aspect ratio.
-        double widht = w * diagonal / h;
-        float MouseX = (float)(MouseCoords.x / w * widht);
-        float MouseY = (float)(MouseCoords.y / h * diagonal);
+        double viewWidth = w * viewHeight / h;
+        float MouseX = (float)(MouseCoords.x / w * viewWidth);
+        float MouseY = (float)(MouseCoords.y / h * viewHeight);
         Vector3 delta = new Vector3(MouseX, MouseY, 0);
-        Vector3 difference = new Vector3((float)widht / 2, (float)diagonal / 2, CameraCenter.z);
+        Vector3 difference = new Vector3((float)viewWidth / 2, (float)viewHeight / 2, CameraCenter.z);
         Vector3 realCoords = CameraCenter + delta - difference;
         // Clamps y to at least 0.01 so a picked point always lies strictly inside the upper
         // half-plane.
