@@ -47,7 +47,7 @@ public class CircleFrom3PointsMode : DrawMode
 class StandardArcMode : DrawMode
 {
     public StandardArcMode() : base(new GetObjectType[] { GetObjectType.point, GetObjectType.point, GetObjectType.point }, GetObjectType.arc, false) { }
-    public StandardArcMode(GetObjectType[] x, GetObjectType name) : base(x, name, false) { }
+    public StandardArcMode(GetObjectType[] getObjectTypes, GetObjectType name) : base(getObjectTypes, name, false) { }
     public override void draw(ref Vector[][] parameters, LineRenderer lineRenderer, GameObject gameObject, GetObjectType[] types, ref object[] other)
     {
         drawerLobachevskiy.DrawArc(parameters[0][0], parameters[1][0], parameters[2][0], lineRenderer);
