@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The start: makes the objects the scripts look up by name, then every frame switches the mode by
-/// key and runs the current one.
+/// Makes the objects the scripts look up by name, then every frame switches the mode by key and
+/// runs the current one.
 /// </summary>
 public class ModeSwitcher : MonoBehaviour
 {
