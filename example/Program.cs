@@ -1,5 +1,5 @@
-// Does the engine's part for the scripts: makes the scene's camera and ModeSwitcher, turns the typed
-// commands into input, runs frames through the UnityEngine stand-in, and prints the screen.
+// Does the engine's part for the scripts: makes the scene's camera and ModeSwitcher, turns the
+// typed commands into input, runs frames through the UnityEngine stand-in, and prints the screen.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
